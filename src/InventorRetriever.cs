@@ -25,7 +25,7 @@ namespace Plugins.AutoDeskInventor
                 StringComparison.OrdinalIgnoreCase);
         }
 
-        private DocumentInfo GetDocumentInfo()
+        protected override DocumentInfo GetDocumentInfo()
         {
             dynamic inventorApp = null;
             try
