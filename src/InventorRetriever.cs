@@ -33,7 +33,7 @@ namespace Plugins.AutoDeskInventor
                 inventorApp = Marshal.GetActiveObject("Inventor.Application");
 
                 dynamic document = ReflectionDynamicWrapperExtension.Wrap(inventorApp).ActiveDocument;
-                dynamic path = ReflectionDynamicWrapperExtension.Wrap(document).FullFileName;
+                dynamic path = document == null ? null : ReflectionDynamicWrapperExtension.Wrap(document).FullFileName;
 
                 // A document without a file name has no saved location to report, so nothing is
                 // returned.
