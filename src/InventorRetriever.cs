@@ -16,7 +16,7 @@ namespace Plugins.AutoDeskInventor
     {
         private readonly Dictionary<string, DocumentInfo> _cache = new Dictionary<string, DocumentInfo>();
         
-        private const uint Gui = 0x8001_01_0A;
+        private const uint RetryLater = 0x8001010A;
 
         protected override Boolean CheckForProcess(ApplicationInfo application)
         {
